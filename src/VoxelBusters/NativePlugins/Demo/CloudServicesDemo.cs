@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace VoxelBusters.NativePlugins.Demo
+{
+	public class CloudServicesDemo : NPDisabledFeatureDemo 
+	{
+		#region Properties
+		#endregion
+	}
+}

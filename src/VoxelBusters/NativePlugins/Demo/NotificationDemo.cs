@@ -1,0 +1,18 @@
+using UnityEngine;
+using System.Collections;
+using VoxelBusters.Utility;
+
+namespace VoxelBusters.NativePlugins.Demo
+{
+	public class NotificationDemo : NPDisabledFeatureDemo 
+	{
+		#region Properties
+
+		[SerializeField, EnumMaskField(typeof(NotificationType))]
+		private NotificationType m_notificationType;
+		private ArrayList m_scheduledNotificationIDList					 = new ArrayList();
+
+		#endregion
+
+	}
+}
