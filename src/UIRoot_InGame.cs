@@ -41,7 +41,7 @@ public class UIRoot_InGame : UIRoot_Base
     private void Update()
     {
         // Escape is ignored until the game state is past Started.
-        if(MonoSingleton<InGameManager>.Instance._inGameState <= InGameManager.InGameState.Started)
+        if(MonoSingleton<InGameManager>.Instance._inGameState <= INGAME_STATE.Started)
         {
             return;
         }

@@ -34,6 +34,14 @@ public class UnityAdsManager : MonoSingleton<UnityAdsManager>
         AndroidModel.AdShowReward("unity");
     }
 
+    /// <summary>
+    /// The Android side answers AdShowReward here by UnitySendMessage with "Finished", "Skipped" or "Failed".
+    /// </summary>
+    void OnRewardAdResult(string result)
+    {
+        HandleShowResult((ShowResult)System.Enum.Parse(typeof(ShowResult), result));
+    }
+
     void HandleShowResult(ShowResult result)
     {
         if (result == ShowResult.Finished)

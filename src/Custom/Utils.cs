@@ -40,7 +40,7 @@ namespace Custom {
                 return new T();
             }
 
-            txt = RalraRix.AES.AESDecrypt256(txt, "");
+            txt = RalraRix.AES.AESDecrypt256(txt, "REPLACE_WITH_32_CHAR_SECRET_KEY!");
             JsonData jd = JsonMapper.ToObject(txt);
             return JsonMapper.ToObject<T>(jd.ToJson());
         }
