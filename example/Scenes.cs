@@ -176,6 +176,7 @@ public static class Scenes
         Make.Box(traps._startTrap, 2f, 0.4f);
         traps._gameOverZone = Make.Obj("GameOverZone", traps.transform);
         traps._gameOverZone.tag = "GameOver";
+        traps._gameOverZone.transform.position = Vector3.down * 3.44f;
         Make.Box(traps._gameOverZone, 10f, 2f, true);
     }
 

@@ -175,8 +175,6 @@ namespace UnityEngine
             _nextFrame.Clear();
             actions.ForEach(a => a());
 
-            Physics2D.Simulate(Time.deltaTime);
-
             var behaviours = LiveObjects().SelectMany(go => go._components.OfType<Behaviour>()).ToList();
             foreach (Behaviour b in behaviours.Where(b => !_started.Contains(b)).ToList())
             {
@@ -185,6 +183,7 @@ namespace UnityEngine
                     Call(b, "Start", null);
                 }
             }
+            Physics2D.Simulate(Time.deltaTime);
             foreach (Behaviour b in behaviours)
             {
                 if (IsRunning(b) && _started.Contains(b))
