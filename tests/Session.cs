@@ -1,5 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
@@ -53,6 +57,36 @@ public class Session
             Host.Execute(command);
         }
         return _out.ToString().Substring(start);
+    }
+
+    /// <summary>
+    /// From the lobby's start button through the loading scene to the moment the round plays.
+    /// </summary>
+    public string ToRound()
+    {
+        return Run("click Btn_Start", "wait 4.5");
+    }
+
+    /// <summary>
+    /// Plays as a player watching the screen: taps whenever a trap stands above the player, until
+    /// the score is reached or the round is over.
+    /// </summary>
+    public string PlayTo(int score, float seconds = 60f)
+    {
+        var log = new StringBuilder();
+        for (int i = 0; i < seconds * 10 && InGameManager.Instance.GetPlayScore() < score && !log.ToString().Contains("SetInGameState : GameOver"); i++)
+        {
+            string screen = Run("show");
+            float player = Y(Regex.Match(screen, @"Player anim=\w+ at (\S+ \S+)"));
+            bool above = Regex.Matches(screen, @"Platform at (\S+ \S+)").Any(m => Y(m) > player);
+            log.Append(Run(above ? "tap" : "wait 0.1"));
+        }
+        return log.ToString();
+    }
+
+    private static float Y(Match match)
+    {
+        return float.Parse(match.Groups[1].Value.Split(' ')[1].TrimEnd(','), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
