@@ -156,10 +156,11 @@ public class CSVReader
             }
             else
             {
-                // The table is copied before Clear so the list keeps its own rows.
+                // The table is copied before Clear so the list keeps its own rows. A table already
+                // closed by a blank line is empty here and is not added again.
                 var addData = new Dictionary<string, Dictionary<string, object>>(table);
 
-                if (preValues != null)
+                if (table.Count > 0)
                 {
                     list.Add(addData);
                 }
