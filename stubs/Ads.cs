@@ -45,11 +45,12 @@ namespace GoogleMobileAds.Api
         public void Hide() { UnityEngine.Debug.Log("[Ads] banner hidden"); }
     }
 
-    public class InterstitialAd
+    /// <summary>
+    /// What the full-screen ads share: a load that succeeds, and a show that opens, then closes.
+    /// </summary>
+    public abstract class FullScreenAd
     {
         private bool _loaded;
-
-        public InterstitialAd(string adUnitId) { }
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -57,7 +58,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdClosed;
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        public void LoadAd(AdRequest request)
+        protected void Load()
         {
             _loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -69,44 +70,39 @@ namespace GoogleMobileAds.Api
         {
             _loaded = false;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
+            WhileOpen();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        protected virtual void WhileOpen() { }
 
         public void Destroy() { _loaded = false; }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) { }
+
+        public void LoadAd(AdRequest request) { Load(); }
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         private static RewardBasedVideoAd _instance;
-        private bool _loaded;
 
         public static RewardBasedVideoAd Instance { get { return _instance ?? (_instance = new RewardBasedVideoAd()); } }
 
         internal static void Clear() { _instance = null; }
 
-        public event EventHandler<EventArgs> OnAdLoaded;
-        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-        public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<EventArgs> OnAdStarted;
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
-        public event EventHandler<EventArgs> OnAdLeavingApplication;
 
-        public void LoadAd(AdRequest request, string adUnitId)
+        public void LoadAd(AdRequest request, string adUnitId) { Load(); }
+
+        protected override void WhileOpen()
         {
-            _loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
-        }
-
-        public bool IsLoaded() { return _loaded; }
-
-        public void Show()
-        {
-            _loaded = false;
-            OnAdOpening?.Invoke(this, EventArgs.Empty);
             OnAdStarted?.Invoke(this, EventArgs.Empty);
             OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }
 }

@@ -348,11 +348,6 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            _coroutines.RemoveAll(co => co._owner == owner);
-        }
-
         private static void Advance(Coroutine co)
         {
             bool more;
