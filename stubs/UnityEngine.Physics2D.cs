@@ -70,8 +70,9 @@ namespace UnityEngine
 
         internal static void Simulate(float dt)
         {
-            List<BoxCollider2D> boxes = Engine.LiveObjects().SelectMany(go => go.GetComponents<BoxCollider2D>()).Where(b => b.enabled).ToList();
-            foreach (Rigidbody2D body in Engine.LiveObjects().Select(go => go.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
+            List<GameObject> live = Engine.LiveObjects().ToList();
+            List<BoxCollider2D> boxes = live.SelectMany(go => go.GetComponents<BoxCollider2D>()).Where(b => b.enabled).ToList();
+            foreach (Rigidbody2D body in live.Select(go => go.GetComponent<Rigidbody2D>()).Where(b => b != null).ToList())
             {
                 BoxCollider2D own = body.GetComponent<BoxCollider2D>();
                 if (own == null || body._destroyed)

@@ -27,9 +27,8 @@ public class LobbyTests
     {
         var game = new Session();
         string log = game.ToLobby() + game.Run("show");
-        string colour = Custom.Utils.HexToColor(MonoSingleton<ColorManager>.Instance._colors[MonoSingleton<ColorManager>.Instance._currentColorIndex]).ToString();
-        Assert.Equal(colour, MonoSingleton<ColorManager>.Instance.CurrentColor.ToString());
-        Assert.Matches("BG color=#[0-9a-f]{6}", log);
+        ColorManager colors = MonoSingleton<ColorManager>.Instance;
+        Assert.Contains("BG color=#" + colors._colors[colors._currentColorIndex], log);
         Assert.Contains("CharacterName \"Bunny\"", log);
         Assert.Contains("GoldCount \"250\"", log);
         Assert.Contains("[Audio] Lobby (BGM volume 1)", log);
