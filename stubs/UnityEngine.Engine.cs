@@ -607,7 +607,7 @@ namespace UnityEngine
                 _suspend--;
                 _building = null;
             }
-            foreach (GameObject root in _objects.Where(go => go._scene == data && go.transform.parent == null).ToList())
+            foreach (GameObject root in Roots(data))
             {
                 Activate(root);
             }
@@ -620,7 +620,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (GameObject root in _objects.Where(go => go._scene == scene && go.transform.parent == null).ToList())
+            foreach (GameObject root in Roots(scene))
             {
                 DestroyNow(root);
             }
