@@ -96,9 +96,8 @@ public class ExtSceneManager : MonoSingleton<ExtSceneManager>
 
     private IEnumerator LoadSceneAsync(string sceneName)
     {
-        // This load is not awaited, so the new scene may not be loaded yet when SetActiveScene
-        // runs.
-        SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
+        // The load is awaited, so the new scene is loaded when SetActiveScene runs.
+        yield return SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
 
         // The unload is skipped when there is no previous scene name.
         if (string.IsNullOrEmpty(_previousScene.name) == false)

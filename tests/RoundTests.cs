@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class RoundTests
@@ -37,6 +38,17 @@ public class RoundTests
         Assert.Contains("UnLoadScene : InGameScene", home);
         Assert.Contains("scenes: LobbyScene\n", home);
         Assert.DoesNotContain("BG color=" + colour, home);
+    }
+
+    [Fact]
+    public void J7_TheLoadingSceneStartedWithoutAPreviousSceneActivatesTheRound()
+    {
+        var game = new Session();
+        SceneManager.LoadScene(SCENE_TYPE.LoadingScene.ToString());
+        string log = game.Run("wait 4", "show");
+        Assert.DoesNotContain("SetActiveScene failed", log);
+        Assert.Contains("scenes: InGameScene\n", log);
+        Assert.Equal(SCENE_TYPE.InGameScene, ExtSceneManager.Instance.CurrentSceneType);
     }
 
     [Fact]
