@@ -180,9 +180,15 @@ public class AdMobManager : MonoSingleton<AdMobManager>
 	public void HandleInterstitialOnAdClosed (object sender, EventArgs args)
 	{
 		MonoBehaviour.print("HandleAdClosed event received");
-		// An interstitial is single use: after closing it is destroyed and a fresh load is
-		// requested on the same object.
+		// An interstitial is single use: after closing it is destroyed, and a new one with the same
+		// handlers requests the next ad.
 		this._interstitialAd.Destroy();
+		this._interstitialAd = new InterstitialAd(_interstitialId);
+		this._interstitialAd.OnAdLoaded += this.HandleOnInterstitialAdLoaded;
+		this._interstitialAd.OnAdFailedToLoad += this.HandleOnInterstitialAdFailedToLoad;
+		this._interstitialAd.OnAdOpening += this.HandleInterstitialOnAdOpened;
+		this._interstitialAd.OnAdClosed += this.HandleInterstitialOnAdClosed;
+		this._interstitialAd.OnAdLeavingApplication += this.HandleInterstitialOnAdLeavingApplication;
 		RequestInterstitialAd();
 	}
 

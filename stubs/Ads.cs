@@ -1,6 +1,6 @@
 // Stand-in for the ad services (Google Mobile Ads and Unity Ads): no ad is fetched or shown.
-// Loads succeed; Show opens, then closes; a rewarded video rewards before it closes; the banner
-// prints when it is shown or hidden.
+// Loads succeed, and a destroyed ad loads nothing again; Show opens, then closes; a rewarded
+// video rewards before it closes; the banner prints when it is shown or hidden.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -51,6 +51,7 @@ namespace GoogleMobileAds.Api
     public abstract class FullScreenAd
     {
         private bool _loaded;
+        private bool _destroyed;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -60,6 +61,11 @@ namespace GoogleMobileAds.Api
 
         protected void Load()
         {
+            // A destroyed ad is spent: it loads nothing again.
+            if (_destroyed)
+            {
+                return;
+            }
             _loaded = true;
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
@@ -76,7 +82,11 @@ namespace GoogleMobileAds.Api
 
         protected virtual void WhileOpen() { }
 
-        public void Destroy() { _loaded = false; }
+        public void Destroy()
+        {
+            _loaded = false;
+            _destroyed = true;
+        }
     }
 
     public class InterstitialAd : FullScreenAd
