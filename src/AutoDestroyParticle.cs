@@ -34,9 +34,8 @@ public class AutoDestroyParticle : MonoBehaviour
 
     private IEnumerator AutoDestroy()
     {
-        // The destroy wait uses only the longest start lifetime; the stored durations do not
-        // affect when the object is destroyed.
-        yield return new WaitForSeconds(_startLifeTime);
+        // Waits out the longest emission, then the longest lifetime of its last particles.
+        yield return new WaitForSeconds(_destroyTime + _startLifeTime);
         Destroy(gameObject);
     }
 }

@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Text.RegularExpressions;
 using System.Reflection;
 using System;
+using System.Globalization;
 using LitJson;
 using RalraRix;
 
@@ -58,7 +59,8 @@ public class CSVReader
     {
         TextAsset data = Resources.Load(filePath) as TextAsset;
 
-        return ReadMulti(data);
+        // A missing asset gives null, which the callers log.
+        return data == null ? null : ReadMulti(data);
     }
 
     public static List<Dictionary<string, Dictionary<string, object>>> ReadMulti(TextAsset textAsset)
@@ -77,18 +79,18 @@ public class CSVReader
         int lineUnitIndex = 0;
         var unitAttribute = Regex.Split(lines[lineUnitIndex], SPLIT_RE);
 
-        // Skips leading empty header lines; the loop tests element lineUnitIndex of the split row.
-        while (string.IsNullOrEmpty(unitAttribute[lineUnitIndex]))
+        // Skips leading empty lines before the header, then empty lines before the type line.
+        while (string.IsNullOrEmpty(unitAttribute[0]))
         {
-            unitAttribute = Regex.Split(lines[lineUnitIndex++], SPLIT_RE);
+            unitAttribute = Regex.Split(lines[++lineUnitIndex], SPLIT_RE);
         }
 
-        int typeLine = 1;
+        int typeLine = lineUnitIndex + 1;
         var type = Regex.Split(lines[typeLine], SPLIT_RE);
 
-        while (string.IsNullOrEmpty(unitAttribute[typeLine]))
+        while (string.IsNullOrEmpty(type[0]))
         {
-            type = Regex.Split(lines[typeLine++], SPLIT_RE);
+            type = Regex.Split(lines[++typeLine], SPLIT_RE);
         }
 
         var table = new Dictionary<string, Dictionary<string, object>>();
@@ -118,7 +120,7 @@ public class CSVReader
                 object v = value;
 
                 // A type name containing "int" is parsed as an int; if parsing fails, the raw
-                // string is kept.
+                // string is kept. Decimals are read with a point whatever the device's locale.
                 if (type[j].Contains("int"))
                 {
                     int parsedInt;
@@ -130,7 +132,7 @@ public class CSVReader
                 else if (type[j].Contains("double"))
                 {
                     double parsedDouble;
-                    if (double.TryParse(value, out parsedDouble))
+                    if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedDouble))
                     {
                         v = parsedDouble;
                     }
@@ -138,7 +140,7 @@ public class CSVReader
                 else if (type[j].Contains("float"))
                 {
                     float parsedFloat;
-                    if (float.TryParse(value, out parsedFloat))
+                    if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedFloat))
                     {
                         v = parsedFloat;
                     }
@@ -213,7 +215,7 @@ public class CSVReader
     {
         TextAsset data = Resources.Load(filePath) as TextAsset;
 
-        return Read(data);
+        return data == null ? null : Read(data);
     }
 
     public static List<Dictionary<string, object>> Read(TextAsset textAsset)
@@ -235,17 +237,17 @@ public class CSVReader
         int lineUnitIndex = 0;
         var unitAttribute = Regex.Split(lines[lineUnitIndex], SPLIT_RE);
 
-        while (string.IsNullOrEmpty(unitAttribute[lineUnitIndex]))
+        while (string.IsNullOrEmpty(unitAttribute[0]))
         {
-            unitAttribute = Regex.Split(lines[lineUnitIndex++], SPLIT_RE);
+            unitAttribute = Regex.Split(lines[++lineUnitIndex], SPLIT_RE);
         }
 
-        int typeLine = 1;
+        int typeLine = lineUnitIndex + 1;
         var type = Regex.Split(lines[typeLine], SPLIT_RE);
 
-        while (string.IsNullOrEmpty(unitAttribute[typeLine]))
+        while (string.IsNullOrEmpty(type[0]))
         {
-            type = Regex.Split(lines[typeLine++], SPLIT_RE);
+            type = Regex.Split(lines[++typeLine], SPLIT_RE);
         }
 
         for (var i = typeLine + 1; i < lines.Length; i++)
@@ -276,7 +278,7 @@ public class CSVReader
                 else if (type[j].Contains("double"))
                 {
                     double parsedDouble;
-                    if (double.TryParse(value, out parsedDouble))
+                    if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedDouble))
                     {
                         v = parsedDouble;
                     }
@@ -284,7 +286,7 @@ public class CSVReader
                 else if (type[j].Contains("float"))
                 {
                     float parsedFloat;
-                    if (float.TryParse(value, out parsedFloat))
+                    if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out parsedFloat))
                     {
                         v = parsedFloat;
                     }
@@ -301,8 +303,8 @@ public class CSVReader
     }
 
     /// <summary>
-    /// Only public properties matching a column name are set; fields are not touched, and unknown
-    /// columns are ignored.
+    /// Only public properties matching a column name are set; fields are not touched, unknown
+    /// columns are ignored, and a blank cell leaves a value-typed property at its default.
     /// </summary>
     public static T GetObject<T>(Dictionary<string, object> dict)
     {
@@ -316,7 +318,7 @@ public class CSVReader
         foreach (var kv in dict)
         {
             var prop = type.GetProperty(kv.Key);
-            if (prop == null)
+            if (prop == null || (prop.PropertyType.IsValueType && string.Empty.Equals(kv.Value)))
             {
                 continue;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using RalraRix;
@@ -55,9 +56,9 @@ public class PublicCallTests
     [Fact]
     public void J13_CsvReaderReadsTypedCellsAndQuotedCommas()
     {
-        string path = WriteTable("Units", "id,name,score,ratio\nint,string,double,float\n1,\"Bob, the first\",2.5,0.5\n\n2,Ann,3,1.5\n");
+        string path = WriteTable("Units", "id,name,score,ratio\nint,string,double,float\n1,\"Bob, the first\",2.5,0.5\n\n2,Ann,3,1.5\n3,Cy,,\n");
         List<Dictionary<string, object>> rows = CSVReader.Read(path);
-        Assert.Equal(2, rows.Count);
+        Assert.Equal(3, rows.Count);
         Assert.Equal(1, rows[0]["id"]);
         Assert.Equal("\"Bob, the first\"", rows[0]["name"]);
         Assert.Equal(2.5, rows[0]["score"]);
@@ -65,8 +66,26 @@ public class PublicCallTests
 
         var units = new List<Unit>();
         CSVReader.LoadTable(path, units);
-        Assert.Equal(new[] { "\"Bob, the first\"", "Ann" }, units.Select(u => u.name));
+        Assert.Equal(new[] { "\"Bob, the first\"", "Ann", "Cy" }, units.Select(u => u.name));
         Assert.Equal(1.5f, units[1].ratio);
+        Assert.Equal(0.0, units[2].score);
+
+        // A device whose locale writes decimals with a comma reads the table's points all the same.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        comma.NumberFormat.NumberGroupSeparator = ".";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            rows = CSVReader.Read(path);
+            Assert.Equal(2.5, rows[0]["score"]);
+            Assert.Equal(0.5f, rows[0]["ratio"]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
@@ -99,7 +118,7 @@ public class PublicCallTests
         Assert.Equal(-1f, first.transform.position.y);
 
         EffectManager.Instance.CreateEffect("Prefab/FX/FX_TwinkleGroup", Vector3.zero);
-        Assert.Contains(" FX_TwinkleGroup\n", game.Run("wait 0.9", "show"));
+        Assert.Contains(" FX_TwinkleGroup\n", game.Run("wait 1.9", "show"));
         Assert.DoesNotContain(" FX_TwinkleGroup\n", game.Run("wait 0.2", "show"));
 
         bool ran = false;
@@ -117,7 +136,8 @@ public class PublicCallTests
         var game = Lobby();
         Assert.Contains("[Ads] banner shown", game.Log);
         AdMobManager.Instance.ShowInterstitialAd();
-        Assert.Contains("HandleAdClosed event received", game.Log);
+        AdMobManager.Instance.ShowInterstitialAd();
+        Assert.Equal(2, game.Log.Split("HandleAdClosed event received").Length - 1);
         bool? rewarded = null;
         AdMobManager.Instance.ShowRewardAd(success => rewarded = success);
         Assert.True(rewarded);
